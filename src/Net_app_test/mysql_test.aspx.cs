@@ -13,7 +13,7 @@ namespace Net_app_test
         {
             if (!IsPostBack)
             {
-                const string providerName = "azure-sqldb";
+                const string providerName = "azure-mysqldb";
                 string json = System.Environment.GetEnvironmentVariable("VCAP_SERVICES");
 
                 string connectionString = "";
@@ -25,7 +25,7 @@ namespace Net_app_test
                     {
                         if (((string)obj.Name).ToLowerInvariant().Contains(providerName))
                         {
-                            connectionString = "{\"bind\":{"+obj[0]+"}, \"service_name\":\"sql\"}";
+                            connectionString = "{\"bind\":{"+obj.Value[0]+"}, \"service_name\":\"mysql\"}";
                             Console.WriteLine("Bound service: " + (string)obj.Name);
                             break;
 
@@ -37,7 +37,7 @@ namespace Net_app_test
                 if (string.IsNullOrEmpty(connectionString))
                 {
                     connectionString =
-                        "{\"bind\":{null}, \"service_name\":\"sql\"}";
+                        "{\"bind\":{null}, \"service_name\":\"mysql\"}";
                 }
                 
                 

@@ -13,7 +13,7 @@ namespace Net_app_test
         {
             if (!IsPostBack)
             {
-                const string providerName = "azure-mysqldb";
+                const string providerName = "azure-sqldb";
                 string json = System.Environment.GetEnvironmentVariable("VCAP_SERVICES");
 
                 string connectionString = "";
@@ -25,7 +25,7 @@ namespace Net_app_test
                     {
                         if (((string)obj.Name).ToLowerInvariant().Contains(providerName))
                         {
-                            connectionString = "{\"bind\":{"+obj[0]+"}, \"service_name\":\"mysql\"}";
+                            connectionString = "{\"bind\":{"+obj.Value[0]+"}, \"service_name\":\"sql\"}";
                             Console.WriteLine("Bound service: " + (string)obj.Name);
                             break;
 
@@ -37,7 +37,7 @@ namespace Net_app_test
                 if (string.IsNullOrEmpty(connectionString))
                 {
                     connectionString =
-                        "{\"bind\":{null}, \"service_name\":\"mysql\"}";
+                        "{\"bind\":{null}, \"service_name\":\"sql\"}";
                 }
                 
                 

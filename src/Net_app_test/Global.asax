@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="Net_app_test.Global" %>
