@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Text.Json;
 using System.Threading;
 using Xunit;
 
@@ -56,6 +57,16 @@ namespace Net_app_test.Tests
             Assert.Equal("application/json", response.Content.Headers.ContentType.MediaType);
             Assert.Contains(binding, body);
             Assert.EndsWith(serviceName, body);
+        }
+
+        [Theory]
+        [InlineData("mysql_test.aspx", "orders")]
+        [InlineData("postgres_test.aspx", "stock")]
+        public void BoundAnswerIsJson(string page, string name)
+        {
+            string body = site.Client.GetStringAsync(page).Result;
+
+            Assert.Equal(name, JsonDocument.Parse(body).RootElement.GetProperty("bind").GetProperty("name").GetString());
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Net_app_test
                     {
                         if (((string)obj.Name).ToLowerInvariant().Contains(providerName))
                         {
-                            connectionString = "{\"bind\":{"+obj.Value[0]+"}, \"service_name\":\"postgres\"}";
+                            connectionString = "{\"bind\":"+obj.Value[0]+", \"service_name\":\"postgres\"}";
                             Console.WriteLine("Bound service: " + (string)obj.Name);
                             break;
 
