@@ -20,8 +20,8 @@ namespace Net_app_test
 
                 if (json != null)
                 {
-                    dynamic stuff = JsonConvert.DeserializeObject(json);
-                    foreach (var obj in stuff.Children())
+                    dynamic services = JsonConvert.DeserializeObject(json);
+                    foreach (var obj in services.Children())
                     {
                         if (((string)obj.Name).ToLowerInvariant().Contains(providerName))
                         {
